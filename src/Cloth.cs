@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Cloth
+{
+    public float Durability;
+    public ClothesStats Stats;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CraftingObject : MonoBehaviour
+{
+	public ItemType currentType;
+}

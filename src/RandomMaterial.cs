@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RandomMaterial : MonoBehaviour
+{
+    public Material[] mats;
+    public SkinnedMeshRenderer target;
+}

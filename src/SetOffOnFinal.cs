@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SetOffOnFinal : MonoBehaviour
+{
+
+	void Start()
+    {
+	    gameObject.SetActive( GlobalSettings.cheats );		
+	}
+}
