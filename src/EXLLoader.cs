@@ -61,6 +61,7 @@ public class EXLLoader : MonoBehaviour
             ReadMarket();
             ReadStats();
             ReadBots();
+            ReadSkins();
         }
     }
 

@@ -185,7 +185,7 @@ public class RecipeDetails : MonoBehaviour
             else if (recipe.recList == RecipeList.Cook || recipe.recList == RecipeList.Chemistry)
                 SkillController.Instance.AddStep(Skills.Cooking, 2);
             GameController.Instance.weaponController.UpdateInterface();
-            AppodealManager.Instance.pSetEventKeyVal("Craft Item", recipe.result.ToString());
+            AnalyticsManager.Instance.pSetEventKeyVal("Craft Item", recipe.result.ToString());
         }
     }
     public bool CheckCanCraft()

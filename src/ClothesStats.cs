@@ -1,0 +1,7 @@
+[System.Serializable]
+public class ClothesStats
+{
+    public ItemType type;
+    public Slot slot;
+    public float warmth;
+}

@@ -1,0 +1,10 @@
+[System.Serializable]
+public class FieldMarket
+{
+    public string name;
+    public string itemName;
+    public int woods;
+    public int stones;
+    public int leafs;
+    public int ads;
+}

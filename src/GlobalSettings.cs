@@ -1,0 +1,4 @@
+public static class GlobalSettings
+{
+    public static bool cheats = false;
+}

@@ -1,0 +1,26 @@
+public enum ItemType
+{
+    None = 0,
+    Wood = 1,
+    Stone = 2,
+    Leaf = 3,
+    Fists = 4,
+    SkinRed = 5,
+    SkinBlue = 6,
+    Axe = 7,
+    PickAxe = 8,
+    Knife = 9,
+    FishingPole = 10,
+    Campfire = 11,
+    Workbench = 12,
+    WoodWall = 13,
+    Brick = 46,
+    Brick_free = 47,
+    Chicken = 48,
+    Deer = 49,
+    Meat = 117,
+    CookedMeat = 118,
+    Rope = 119,
+    Map = 120,
+    Jacket = 121
+}

@@ -1,0 +1,10 @@
+public enum RecipeList
+{
+    None,
+    Buildings,
+    Crafting,
+    Clothes,
+    Weapons,
+    Cook,
+    Chemistry
+}

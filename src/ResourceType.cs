@@ -1,0 +1,7 @@
+public enum ResourceType
+{
+    Tree,
+    Rock,
+    Bush,
+    Flower
+}

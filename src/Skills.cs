@@ -1,0 +1,9 @@
+public enum Skills
+{
+    Squirrel,
+    Building,
+    Crafting,
+    Clothier,
+    Gunsmith,
+    Cooking
+}

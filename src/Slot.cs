@@ -1,0 +1,5 @@
+public enum Slot
+{
+    Body,
+    Feet
+}

@@ -1,0 +1,7 @@
+public enum itemsGrade
+{
+    Map,
+    Low,
+    Normal,
+    Rare
+}
