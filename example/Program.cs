@@ -31,7 +31,6 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene(0);
-        Engine.Step();
     }
 
     public static string Do(string line)
