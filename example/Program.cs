@@ -38,6 +38,8 @@ public static class Program
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return "";
+        if ((words[0] == "click" || words[0] == "show") && words.Length > 2)
+            words = new[] { words[0], string.Join(" ", words.Skip(1)) };
         if (words[0] == "wait" && words.Length == 2)
         {
             Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));

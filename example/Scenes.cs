@@ -102,7 +102,7 @@ public static class Scenes
         arrow.AddComponent<Rigidbody>().isKinematic = true;
         arrow.AddComponent<ConstantForce>().enabled = false;
         arrow.AddComponent<Arrow>();
-        Obj("MagicParticles", null).AddComponent<MagicWeaponParticles>();
+        Obj("MagicParticles", null).AddComponent<ParticleSystem>().gameObject.AddComponent<MagicWeaponParticles>();
 
         var gui = Ui("GameGUI", null);
         var playing = Ui("PlayingPanel", gui.transform);
@@ -145,7 +145,7 @@ public static class Scenes
         var craftButton = Button("CraftButton", details.transform, "Craft");
         UnityEventTools.AddPersistentListener(craftButton.onClick, details.Craft);
         details.CraftButton = craftButton.GetComponent<Image>();
-        details.CraftButtonText = craftButton.GetComponentInChildren<Text>();
+        details.CraftButtonText = craftButton.GetComponentInChildren<Text>(true);
         details.AttText = Label("Attention", details.transform, "Not enough room");
         details.soundCraft = details.gameObject.AddComponent<AudioSource>();
         details.earnButton = Button("EarnButton", details.transform, "Earn").gameObject;

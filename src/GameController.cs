@@ -78,6 +78,7 @@ public class GameController : MonoBehaviour
     public void ConsumeItem(ItemType type)
     {
         InventoryBackpack.Instance.RemoveItem(type, 1);
+        UpdateCraftWindow();
     }
 
     public void CraftItem(CraftingRecipe recipe)
@@ -86,6 +87,15 @@ public class GameController : MonoBehaviour
         if (canloot)
             foreach (CraftingIngredient ingredient in recipe.ingredients)
                 InventoryBackpack.Instance.RemoveItem(ingredient.type, ingredient.count);
+        UpdateCraftWindow();
+    }
+
+    void UpdateCraftWindow()
+    {
+        if (!craftwindow.activeInHierarchy)
+            return;
+        RecipeDetails.Instance.UpdateCount();
+        RecipesWindow.Instance.UpdateAvailability();
     }
 
     public void Equip(ItemType type)
