@@ -97,12 +97,15 @@ public static class Scenes
         };
         weapons.weapons[1].durabilityOnCraft = 50;
         var holder = Obj("BowHolder", cam.transform);
+        holder.transform.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
         var arrow = Obj("Arrow", holder.transform);
         arrow.AddComponent<BoxCollider>().enabled = false;
         arrow.AddComponent<Rigidbody>().isKinematic = true;
         arrow.AddComponent<ConstantForce>().enabled = false;
         arrow.AddComponent<Arrow>();
-        Obj("MagicParticles", null).AddComponent<ParticleSystem>().gameObject.AddComponent<MagicWeaponParticles>();
+        var magic = Obj("MagicParticles", null);
+        magic.AddComponent<ParticleSystem>().Play();
+        magic.AddComponent<MagicWeaponParticles>();
 
         var gui = Ui("GameGUI", null);
         var playing = Ui("PlayingPanel", gui.transform);

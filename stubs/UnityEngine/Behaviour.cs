@@ -270,7 +270,7 @@ namespace UnityEngine
 		};
 
 		static string Describe(Component c) => (Ui(c) ?? c.GetType().Name
-			+ (c is ParticleSystem p ? (p.isPlaying ? " playing" : " stopped") : c is AudioSource a && a.isPlaying ? " playing" : ""))
+			+ (c is ParticleSystem p ? (p.isPlaying ? " playing" : " stopped") + (p.emission.enabled ? "" : " no emission") : c is AudioSource a && a.isPlaying ? " playing" : ""))
 			+ ((c is Behaviour b && !b.enabled) || (c is Collider k && !k.enabled) || (c is Renderer r && !r.enabled) ? " (off)" : "");
 
 		static string Hex(Color c) => "#" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Select(v => ((int)Math.Round(Mathf.Clamp01(v) * 255)).ToString("X2")));
