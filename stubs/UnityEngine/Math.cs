@@ -139,8 +139,6 @@ namespace UnityEngine
 		public Vector3 extents => size * 0.5f;
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
-		public bool Contains(Vector3 p) => new Bounds(p, Vector3.zero).Intersects(this);
-		public bool Intersects(Bounds o) { var b = this; return Enumerable.Range(0, 3).All(i => b.min[i] <= o.max[i] && b.max[i] >= o.min[i]); }
 	}
 
 	public static class Mathf
@@ -165,7 +163,6 @@ namespace UnityEngine
 		public static void InitState(int seed) => r = new System.Random(seed);
 		public static int Range(int minInclusive, int maxExclusive) => minInclusive >= maxExclusive ? minInclusive : r.Next(minInclusive, maxExclusive);
 		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)r.NextDouble() * (maxInclusive - minInclusive);
-		public static float value => (float)r.NextDouble();
 	}
 
 	public struct LayerMask

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 	{
 		public Object target;
 		public string methodName;
-		public int mode;
-		public object argument;
 	}
 
 	[Serializable]
@@ -26,29 +24,24 @@ namespace UnityEngine.Events
 		[SerializeField] internal List<PersistentCall> calls = new List<PersistentCall>();
 		public int GetPersistentEventCount() => calls.Count;
 
-		internal void AddCall(Delegate call, int mode, object argument)
+		internal void AddCall(UnityAction call)
 		{
 			if (!(call.Target is Object t)) throw new ArgumentException("Could not register callback " + call.Method.Name + ": its target is not a UnityEngine.Object");
-			calls.Add(new PersistentCall { target = t, methodName = call.Method.Name, mode = mode, argument = argument });
+			calls.Add(new PersistentCall { target = t, methodName = call.Method.Name });
 		}
 
-		protected void InvokePersistent(Type eventArg, object value)
+		protected void InvokePersistent()
 		{
 			foreach (var c in calls.ToList())
 			{
 				if (!c.target) continue;
-				var a = c.mode == 2 ? c.argument : value;
 				MethodInfo m = null;
 				for (var t = c.target.GetType(); m == null && t != null; t = t.BaseType)
-					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(i => i.Name == c.methodName && Fits(i.GetParameters(), c.mode, a, eventArg));
+					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(i => i.Name == c.methodName && i.GetParameters().Length == 0);
 				if (m == null) { Debug.LogError("Persistent listener " + c.methodName + " not found on " + c.target); continue; }
-				m.Invoke(c.target, BindingFlags.DoNotWrapExceptions, null, c.mode == 0 ? null : new[] { a }, null);
+				m.Invoke(c.target, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 		}
-
-		static bool Fits(ParameterInfo[] ps, int mode, object a, Type eventArg) => mode == 0 ? ps.Length == 0 : ps.Length == 1 && (mode == 1
-			? ps[0].ParameterType.IsAssignableFrom(eventArg)
-			: a == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(a));
 	}
 
 	[Serializable]
@@ -58,7 +51,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call) => listeners.Add(call);
 		public void RemoveListener(UnityAction call) => listeners.Remove(call);
 		public void RemoveAllListeners() => listeners.Clear();
-		public void Invoke() { InvokePersistent(null, null); foreach (var l in listeners.ToList()) l(); }
+		public void Invoke() { InvokePersistent(); foreach (var l in listeners.ToList()) l(); }
 	}
 
 	[Serializable]
@@ -68,7 +61,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
 		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 		public void RemoveAllListeners() => listeners.Clear();
-		public void Invoke(T0 arg0) { InvokePersistent(typeof(T0), arg0); foreach (var l in listeners.ToList()) l(arg0); }
+		public void Invoke(T0 arg0) { InvokePersistent(); foreach (var l in listeners.ToList()) l(arg0); }
 	}
 }
 
@@ -76,12 +69,7 @@ namespace UnityEditor.Events
 {
 	public static class UnityEventTools
 	{
-		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => unityEvent.AddCall(call, 0, null);
-		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) => unityEvent.AddCall(call, 1, null);
-		public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) => unityEvent.AddCall(call, 0, null);
-		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) => unityEvent.AddCall(call, 2, argument);
-		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) => unityEvent.AddCall(call, 2, argument);
-		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object => unityEvent.AddCall(call, 2, argument);
+		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => unityEvent.AddCall(call);
 	}
 }
 
