@@ -183,7 +183,7 @@ public static class Scenes
         gc.daynight = sun;
         gc.fog = controller.AddComponent<FogOfWar>();
         gc.saver = saver;
-        controller.AddComponent<BuildSaver>();
+        var builds = controller.AddComponent<BuildSaver>();
         gc.trees = new[] { Resource("Pine", prefabs), Resource("Oak", prefabs) };
         gc.rocks = new[] { Resource("Boulder", prefabs) };
         gc.bushes = new[] { Resource("Shrub", prefabs) };
@@ -204,7 +204,9 @@ public static class Scenes
         cooldown.cooldownArrow.SetActive(false);
         gc.cooldown = cooldown;
 
-        UnityEventTools.AddPersistentListener(Button("Save", playing.transform, "Save").onClick, saver.SaveAll);
+        var save = Button("Save", playing.transform, "Save").onClick;
+        UnityEventTools.AddPersistentListener(save, saver.SaveAll);
+        UnityEventTools.AddPersistentListener(save, builds.SaveAllBuilds);
         Button("NewGame", playing.transform, "New game").onClick.AddListener(() => saver.DeleteAll(() => SceneManager.LoadScene(1)));
         Button("Market", playing.transform, "Market").onClick.AddListener(() => market.SetActive(true));
         Button("Inventory", playing.transform, "Inventory").onClick.AddListener(() =>

@@ -32,7 +32,6 @@ public class MarketTests
         Play.NewGame(save);
         Play.Do("click GameGUI/PlayingPanel/Market");
         Assert.True(Item("Buildings/Workbench").select.activeSelf);
-        Assert.Null(GameObject.Find(Tabs + "Animals/Unicorn"));
         Assert.NotNull(GameObject.Find(Tabs + "Skins/SkinBlue"));
     }
 

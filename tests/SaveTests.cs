@@ -14,9 +14,7 @@ public class SaveTests
         var save = Dir();
         Play.NewGame(save);
         const string market = Ui + "Market", tab = "click GameGUI/MarketWindow/Tabs/", win = "click GameGUI/InventoryPanel/", bar = "GameGUI/SavingBar";
-        Play.Do(Gc + "LootTheItem Wood 8 false", Gc + "GimmeMoney 50", "enter Workshop", Ui + "TapButton",
-            win + "CraftWindow/Grid/Wood wall LVL 1RecipeItem(Clone)", win + "CraftWindow/Details/CraftButton", "wait 3", win + "Close",
-            market, tab + "Buildings/WoodWall/Select", market, tab + "Animals/Brick_free/DebugBuy", tab + "Animals/Brick_free/Select",
+        Play.Do(Gc + "LootTheItem Wood 8 false", Gc + "GimmeMoney 50", market, tab + "Animals/Brick_free/DebugBuy", tab + "Animals/Brick_free/Select",
             Gc + "LoadWear Jacket", "send StarPoint ChangeTo Collected");
         var gc = GameController.Instance;
         var pd = gc.playerData;
@@ -30,7 +28,8 @@ public class SaveTests
         for (int i = 0; i < 150 && !GameObject.Find(bar); i++)
             Play.Do("wait 0.5");
         Assert.True(GameObject.Find(bar));
-        Play.Do("wait 1.1", Gc + "GimmeMoney 5", Ui + "Save");
+        Play.Do("enter Workshop", Ui + "TapButton", win + "CraftWindow/Grid/Wood wall LVL 1RecipeItem(Clone)", win + "CraftWindow/Details/CraftButton",
+            "wait 3", win + "Close", market, tab + "Buildings/WoodWall/Select", "wait 1.1", Gc + "GimmeMoney 5", Ui + "Save");
         Assert.Null(GameObject.Find(bar));
         var time = gc.daynight.stime;
         Play.NewGame(save);

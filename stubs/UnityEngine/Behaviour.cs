@@ -19,7 +19,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCo(this, routine);
-		public void StopAllCoroutines() => Engine.StopAll(this);
 		public static void print(object message) => Debug.Log(message);
 	}
 

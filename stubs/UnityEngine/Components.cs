@@ -15,7 +15,6 @@ namespace UnityEngine
 		public bool isKinematic, useGravity = true;
 		public Vector3 velocity;
 		public RigidbodyInterpolation interpolation;
-		public void AddForce(Vector3 force) { }
 	}
 
 	public class ConstantForce : Behaviour { public Vector3 force; }
@@ -143,9 +142,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material[] materials = new Material[1];
 		public Material material { get => materials.FirstOrDefault(); set { if (materials.Length == 0) materials = new Material[1]; materials[0] = value; } }
-		public Material sharedMaterial { get => material; set => material = value; }
 	}
-	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
 	public class MeshFilter : Component { public Mesh sharedMesh; public Mesh mesh { get => sharedMesh; set => sharedMesh = value; } }
 	public class Mesh : Object { public Bounds bounds; }
