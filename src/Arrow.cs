@@ -46,7 +46,8 @@ public class Arrow : MonoBehaviour
         var trCamMain = Camera.main.transform;
         var hits = Physics.RaycastAll(trCamMain.position, trCamMain.forward, 500.0F);
         var hit = hits
-            .Where(h => h.rigidbody == null || h.collider.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>() == false)
+            .Where(h => h.collider.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>() == false)
+            .OrderBy(h => h.distance)
             .FirstOrDefault();
         if (hit.collider != null)
         {

@@ -60,7 +60,7 @@ public class ButtonTrigger : MonoBehaviour {
     public void ShowButton() {
         if (button) {
             onTapAction = data => tapEvent.Invoke();
-            exitTriggerEvent.Invoke();
+            enterTriggerEvent.Invoke();
             button.gameObject.SetActive(true);
             button.triggers[0].callback.AddListener(onTapAction);
         }

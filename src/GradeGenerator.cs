@@ -145,7 +145,7 @@ public class GradeGenerator : MonoBehaviour {
 
         lootTest.item = list[Random.Range(0, list.Count)];
         lootTest.name = lootTest.item.ToString();
-        lootTest.maxCount = Random.Range(min, max);
+        lootTest.maxCount = Random.Range(min, max + 1);
         lootTest.minCount = lootTest.maxCount;
 
         return lootTest;

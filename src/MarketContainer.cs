@@ -13,7 +13,8 @@ public class MarketContainer : MonoBehaviour
 
     public void CreateMarketItem(FieldMarket row)
     {
-        int n = (int)(ItemType)System.Enum.Parse(typeof(ItemType), row.name);
+        System.Enum.TryParse(row.name, out ItemType t);
+        int n = (int)t;
         int tab = 3;
         if ((11 <= n && n <= 45) || (306 <= n && n <= 308))
             tab = 0;

@@ -28,7 +28,7 @@ public class MarketItem : MonoBehaviour
     {
         item = it;
         type = ItemType.None;
-        type = (ItemType)Enum.Parse(typeof(ItemType), it.name);
+        Enum.TryParse(it.name, out type);
         if (type == ItemType.None)
         {
             print("destroy item " + it.name);

@@ -15,7 +15,7 @@ public class StartParticleOnEnable : MonoBehaviour
     void Update()
     {
         t -= Time.deltaTime;
-        if(t < 0)
+        if(deactivateAfter >= 0 && t < 0)
         GetComponent<ParticleSystem>().Stop();
     }
 

@@ -12,13 +12,19 @@ public class BehaviourTests
     public void CampfireLetsCookWhileInside()
     {
         Play.NewGame();
+        var trigger = Play.Get<ButtonTrigger>("Campfire");
+        string events = "";
+        trigger.enterTriggerEvent.AddListener(() => events += "enter ");
+        trigger.exitTriggerEvent.AddListener(() => events += "exit");
         Play.Do("enter Campfire");
+        Assert.Equal("enter ", events);
         Assert.True(GameController.Instance.canCook);
         Play.Do("click " + Tap);
         Assert.Equal(RecipeList.Cook, GameController.Instance.playerData.recList);
         Play.Do("exit Campfire");
         Assert.False(GameController.Instance.canCook);
         Assert.Null(F(Tap));
+        Assert.Equal("enter exit", events);
     }
 
     [Fact]
@@ -60,7 +66,8 @@ public class BehaviourTests
         Play.NewGame();
         Play.Get<BoxCollider>("FPSController").center = new Vector3(0, 0, 2);
         F("Deer").AddComponent<Rigidbody>();
-        Play.Do("hit " + Bow + " Rock", "send " + Bow + " Shoot");
+        UnityEngine.Object.Destroy(Play.Get<Rigidbody>("FPSController"));
+        Play.Do("wait 0.02", "hit " + Bow + " Rock", "send " + Bow + " Shoot");
         var arrow = Play.Get<Arrow>("Arrow");
         Assert.False(arrow.hasHit);
         Assert.True(Vector3.Distance(arrow.transform.forward, new Vector3(-0.3f, 0.2f, 9).normalized) < 1e-3f);
@@ -138,6 +145,9 @@ public class BehaviourTests
         Assert.False(flare.isPlaying || Play.Get<ParticleSystem>("DeathParticle(Clone)").isPlaying);
         Play.Do("wait 1");
         Assert.Null(F("DeathParticle(Clone)"));
+        var sparks = new GameObject("Sparks").AddComponent<StartParticleOnEnable>().GetComponent<ParticleSystem>();
+        Play.Do("wait 0.1");
+        Assert.True(sparks.isPlaying);
         Camera.main.transform.localRotation = Quaternion.Euler(0, 30, 0);
         Play.Do("wait 7");
         Assert.Null(F("GameGUI/PlayingPanel/Hint"));

@@ -106,7 +106,8 @@ public class LootTests
         Assert.Equal(grades.OrderBy(g => g), grades);
         Assert.Equal(2, grades.Count(g => g == itemsGrade.Low));
         Assert.True(grades.Count(g => g == itemsGrade.Rare) <= 1 && grades.Count <= 5);
-        Assert.All(loot.Take(2), l => Assert.InRange(l.minCount, 2, 7));
+        Assert.All(loot.Take(2), l => Assert.InRange(l.minCount, 2, 8));
+        Assert.Contains(2, Enumerable.Range(0, 40).Select(_ => GradeGenerator.Instance.GenLoot(1, 2, new() { ItemType.Rope }).maxCount));
         Assert.InRange(Play.Get<Chest>("GradeChest").loot.Count, 2, 3);
         var small = Add<Chest>(L(ItemType.Wood, 1, 1), L(ItemType.Stone, 1, 1), L(ItemType.Leaf, 1, 1));
         small.maxCapacitySize = 1;

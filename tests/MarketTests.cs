@@ -51,6 +51,9 @@ public class MarketTests
         PlayerPrefs.SetInt("reward1", 0);
         Play.Do("wait 0.1", "click Menu/Start", "wait 0.1", "click GameGUI/PlayingPanel/Market");
         Assert.All(UnityEngine.Object.FindObjectsOfType<MarketItem>(), m => Assert.True(m.select.activeSelf));
+        Play.Get<MarketContainer>("GameGUI").CreateMarketItem(new FieldMarket { name = "Unicorn", itemName = "Unicorn" });
+        Play.Do("wait 0.1");
+        Assert.Null(GameObject.Find(Tabs + "Fish/Unicorn"));
     }
 
     [Fact]
