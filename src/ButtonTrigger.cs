@@ -16,8 +16,8 @@ public class ButtonTrigger : MonoBehaviour {
     private void Start() {
         if (button == null) {
             if (orYouCanFindByName.Length > 0) {
-                var トランスフォーム = GameController.Instance.ScreenGameGUI.transform;
-                button = GameController.FindTransform(トランスフォーム, orYouCanFindByName).gameObject.GetComponent<EventTrigger>();
+                var guiTransform = GameController.Instance.ScreenGameGUI.transform;
+                button = GameController.FindTransform(guiTransform, orYouCanFindByName).gameObject.GetComponent<EventTrigger>();
             } else {
                 Debug.LogError("type button name " + orYouCanFindByName);
             }

@@ -20,8 +20,7 @@ public class CameraPointer : MonoBehaviour {
     }
 
     void Update() {
-        var 角度 = pointer.transform.rotation;
-        var euler = 角度.eulerAngles;
+        var euler = pointer.transform.rotation.eulerAngles;
 
         euler.y -= playerCamera.rotation.eulerAngles.y;
         euler.x = 90;
