@@ -58,7 +58,6 @@ public class GameSaver : MonoBehaviour {
 			weaponController.weapons[i2].isEnchanted = PlayerPrefs.GetInt("WeaponEnchanted" + i2, 0)==1;
 		}
 		
-		int bots = 0;
 		int bCount = PlayerPrefs.GetInt("BotCount", 0);
 
 		botList = new List<BotController>();
@@ -67,16 +66,13 @@ public class GameSaver : MonoBehaviour {
 			ItemType type = (ItemType)PlayerPrefs.GetInt("Bot" + i + "t", 0);
 			string[] pos = PlayerPrefs.GetString("Bot" + i, "0/0/0").Split('/');
 			Vector3 vec = new Vector3(System.Int32.Parse(pos[0]), System.Int32.Parse(pos[1]), System.Int32.Parse(pos[2]));
-			GameObject bot = (GameObject)Instantiate(ItemsSetup.Instance.GetStats(type).prefab, vec, Quaternion.identity);
+			GameObject bot = Instantiate(ItemsSetup.Instance.GetStats(type).prefab, vec, Quaternion.identity);
 			bot.transform.localRotation = Quaternion.Euler(0, Random.Range(0, 359), 0);
 			bot.GetComponent<BotController>().botType = type;
 			
 			if (type >= ItemType.Brick && type <= ItemType.Brick_free){
 				RandomMaterial rm = bot.GetComponentInChildren<RandomMaterial>();
-				int numBotMat = (int)ItemType.Brick;
-				int adaptedType = (int)type;
-				int materialIndex = adaptedType - numBotMat;
-				rm.target.material = rm.mats[materialIndex];
+				rm.target.material = rm.mats[type - ItemType.Brick];
 			}
 			botList.Add(bot.GetComponent<BotController>());
 		}
