@@ -94,10 +94,10 @@ public class RecipesWindow : MonoBehaviour
             if (attention)
                 foreach (var n in recipeItem.craftingRecipe.needItems)
                 {
-                    var t1 = InventoryBackpack.Instance.HaveItem(n);
-                    var t3 = GameController.Instance.weaponController.GetNumber(n) >= 0;
-                    var t4 = GameController.Instance.playerController.GetCraftingObject(n) >= 0;
-                    if ((!t1 || !t3) && !t4)
+                    var haveItem = InventoryBackpack.Instance.HaveItem(n);
+                    var isWeapon = GameController.Instance.weaponController.GetNumber(n) >= 0;
+                    var isCraftingObject = GameController.Instance.playerController.GetCraftingObject(n) >= 0;
+                    if ((!haveItem || !isWeapon) && !isCraftingObject)
                     {
                         attention = false;
                         break;
@@ -109,7 +109,6 @@ public class RecipesWindow : MonoBehaviour
 
             {
                 var colors = recipeItem.button.colors;
-                var sp = recipeItem.GetComponent<Image>().sprite;
                 colors.normalColor = !attention ? inactiveColor : activeColor;
 
                 colors.highlightedColor = colors.normalColor;
