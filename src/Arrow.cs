@@ -71,15 +71,14 @@ public class Arrow : MonoBehaviour
         {
             if (other.gameObject.tag == "Animal")
             {
-                BotController targetHilt
+                BotController targetBot
                     = other.gameObject.GetComponent<BotController>();
-                if(targetHilt != null)
+                if(targetBot != null)
                 {
-                    targetHilt.GetHit(UnityEngine.Random.Range(damage * 0.8f,damage));
+                    targetBot.GetHit(UnityEngine.Random.Range(damage * 0.8f,damage));
 
-                    var b = other.gameObject.GetComponent<BotController>();
-					if (b != null && b.gameObject != null) {
-						transform.parent = (b.gameObject).transform;
+					if (targetBot.gameObject != null) {
+						transform.parent = targetBot.transform;
 					} else {
 						transform.parent = other.transform;
 					}
