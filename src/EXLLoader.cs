@@ -40,7 +40,7 @@ public class EXLLoader : MonoBehaviour
         {
             SheetService.Init();
             cloudId = OldGlobalClass.CloudBalanceId;
-            SheetService.FetchBook(cloudId, AdsDataLoaded);
+            SheetService.FetchBook(cloudId, BalanceLoaded);
 
 
             DontDestroyOnLoad(gameObject);
@@ -65,7 +65,7 @@ public class EXLLoader : MonoBehaviour
         }
     }
 
-    private void AdsDataLoaded(string id, bool success)
+    private void BalanceLoaded(string id, bool success)
     {
         if (success)
         {

@@ -141,14 +141,14 @@ public class GradeGenerator : MonoBehaviour {
     }
 
     public Loot GenLoot(int min, int max, List<ItemType> list) {
-        Loot lootTest = new Loot();
+        Loot loot = new Loot();
 
-        lootTest.item = list[Random.Range(0, list.Count)];
-        lootTest.name = lootTest.item.ToString();
-        lootTest.maxCount = Random.Range(min, max + 1);
-        lootTest.minCount = lootTest.maxCount;
+        loot.item = list[Random.Range(0, list.Count)];
+        loot.name = loot.item.ToString();
+        loot.maxCount = Random.Range(min, max + 1);
+        loot.minCount = loot.maxCount;
 
-        return lootTest;
+        return loot;
     }
     public List<Loot> GenerateLoot(itemsGrade grade) {
         List<Loot> output = new List<Loot>();

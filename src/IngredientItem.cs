@@ -51,7 +51,7 @@ public class IngredientItem : MonoBehaviour
         icon.sprite = sprite;
     }
 
-    public string SetName(ItemType type)
+    public string GetName(ItemType type)
     {
         var stats = ItemsSetup.Instance.GetStats(type);
         return stats.itemName;
@@ -119,7 +119,7 @@ public class IngredientItem : MonoBehaviour
         Type = ingr.type;
         SetIngredient(ingr);
         SetIcon(ingr.type);
-        Recname = SetName(ingr.type);
+        Recname = GetName(ingr.type);
         UpdateCount();
         lineImage.enabled = false;
 
@@ -129,7 +129,7 @@ public class IngredientItem : MonoBehaviour
     {
         Type = ingr;
         SetIcon(ingr);
-        Recname = SetName(ingr);
+        Recname = GetName(ingr);
         lineImage.enabled = true;
         UpdateContains();
     }

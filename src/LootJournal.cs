@@ -34,8 +34,8 @@ public class LootJournal : MonoBehaviour
 
     public void AddText(string str, Sprite image = null)
     {
-        var but = (GameObject)Instantiate(lootJournalItem, Vector3.zero, Quaternion.identity);
-        var item = but.GetComponent<LootJournalItem>();
+        var itemObject = (GameObject)Instantiate(lootJournalItem, Vector3.zero, Quaternion.identity);
+        var item = itemObject.GetComponent<LootJournalItem>();
         item.text.text = str;
         item.lifetime = lifetime;
         if (image == null)
@@ -48,8 +48,8 @@ public class LootJournal : MonoBehaviour
         else
             item.imag.sprite = image;
         
-        but.transform.SetParent(transform);
-        but.transform.localScale = Vector3.one;
+        itemObject.transform.SetParent(transform);
+        itemObject.transform.localScale = Vector3.one;
 
         if (transform.childCount > MAX_MESSAGES_SIZE)
         {

@@ -69,9 +69,9 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void SetVolume(string namem, float value)
+    public void SetVolume(string name, float value)
     {
-        Transform obj = transform.Find(namem);
+        Transform obj = transform.Find(name);
         if (obj)
             obj.GetComponent<AudioSource>().volume = value;
         else
