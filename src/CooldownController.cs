@@ -16,8 +16,7 @@ public class CooldownController : MonoBehaviour {
         cooldownArrow.SetActive(true);
         isCooldown = true;
         if (withStopTime) {
-            Time.timeScale = 0.01f
-            ;
+            Time.timeScale = 0.01f;
         }
         var arrowTransform = cooldownArrow.GetComponent<RectTransform>();
         var ITER_COUNT = Mathf.FloorToInt(20 * workTime);

@@ -11,8 +11,6 @@ public class FloatedText : MonoBehaviour {
             if(_instance == null)
             {
                 _instance = FindObjectOfType<FloatedText>();
-                if (_instance == null)
-                    _instance = FindObjectOfType<FloatedText>();
             }
             return _instance;
         }

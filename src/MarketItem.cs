@@ -163,7 +163,7 @@ public class MarketItem : MonoBehaviour
         {
             if (GameController.Instance.playerController.GetComponent<SwimmingController>().inWater == true)
             {
-                GameObject go = Instantiate(ItemsSetup.Instance.GetStats(type).prefab, new Vector3(GameController.Instance.pltr.position.x, GameController.Instance.pltr.position.y, GameController.Instance.pltr.position.z), Quaternion.identity);
+                GameObject go = Instantiate(ItemsSetup.Instance.GetStats(type).prefab, GameController.Instance.pltr.position, Quaternion.identity);
                 go.transform.SetParent(GameController.Instance.pltr);
                 go.transform.localPosition = Vector3.forward * 2;
                 go.transform.SetParent(null);
